@@ -28,6 +28,7 @@ namespace UnityEngine {
 			var g = Copy(original, null);
 			g.transform.position = position;
 			g.transform.rotation = rotation;
+			Console.WriteLine($"shown: {g.name} at ({position.x}, {position.y}, {position.z})");
 			return g;
 		}
 
