@@ -47,8 +47,7 @@ public class AdNetworkControl : MonoBehaviour
                 Move.canMove = true;
                 SpawnBalls.ESFERAS[5] = 1;
                 roshi.transform.Find("ESF6").gameObject.SetActive(false);
-                roshi.transform.Find("ESF6").GetComponent<Dialogo>().text =
-                "You truly are a patient person.";
+                roshi.GetComponent<Dialogo>().text = "You truly are a patient person.";
 
                 GetComponent<AudioSource>().Play();
             }
