@@ -100,6 +100,12 @@ public static class Host {
 		var billboard = Obj("Billboard", -10f, 3f, -20f).AddComponent<BillboardManager>();
 		billboard.AdId = 2104;
 		billboard.adPlane = Obj("Billboard plane", -10f, 3f, -20f, billboard.gameObject);
+		var banner = Obj("Banner", 0f, 0f, 0f).AddComponent<CustomAds>();
+		banner.currentGameName = "Seven Orbs";
+		banner.url = "http://127.0.0.1:8000/";
+		banner.AdContainer = Obj("Ad container", 0f, 0f, 0f, banner.gameObject, false);
+		banner.image = Obj("Ad image", 0f, 0f, 0f, banner.AdContainer).AddComponent<Image>();
+		banner.image.gameObject.AddComponent<RectTransform>();
 	}
 
 	static void Inside() {
