@@ -38,6 +38,7 @@ public class CustomAds : MonoBehaviour {
 			// Only network errors stop here; an HTTP error reply still reaches the JSON parse,
 			// which logs on failure.
 			if (www.isNetworkError && www.error != null) {
+				www.Dispose ();
 				yield break;
 			} else {
 				try {
@@ -90,9 +91,8 @@ public class CustomAds : MonoBehaviour {
 	}
 
 	public void OpenStore(){
-		// Builds a Play Store link from the stored id for iOS builds too; it stays empty until an
-		// ad loads.
-		Application.OpenURL ("market://details?id="+storeURL);
+		// Builds a Play Store or App Store link from the stored id; it stays empty until an ad loads.
+		Application.OpenURL (isAndroid ? "market://details?id="+storeURL : "itms-apps://itunes.apple.com/app/"+storeURL);
 	}
 
 	public void CloseAd(){

@@ -53,8 +53,9 @@ public class PonerEsferas : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other){
-		// No player tag check here, so any collider leaving hides the bar.
-		progressBar.SetActive (false);
+		if (other.tag == "Player") {
+			progressBar.SetActive (false);
+		}
 	}
 
 

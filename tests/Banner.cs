@@ -4,7 +4,7 @@ using Xunit;
 public partial class Jobs {
 	static bool serving;
 
-	CustomAds Banner(int port, string game) {
+	CustomAds Banner(int port, string game, bool android = true) {
 		if (!serving) {
 			AdServer.Start(8765);
 			serving = true;
@@ -13,6 +13,7 @@ public partial class Jobs {
 		var banner = GameObject.Find("Banner").GetComponent<CustomAds>();
 		banner.url = "http://127.0.0.1:" + port + "/";
 		banner.currentGameName = game;
+		banner.isAndroid = android;
 		Host.Run(0.1f);
 		return banner;
 	}
@@ -28,6 +29,12 @@ public partial class Jobs {
 		Engine.pressed.Add("Escape");
 		Host.Run(0.1f);
 		Assert.Contains("hidden: Ad container", Said);
+	}
+
+	[Fact]
+	public void An_iOS_build_opens_the_App_Store() {
+		Banner(8765, "Seven Orbs", false).OpenStore();
+		Assert.Contains("url: itms-apps://itunes.apple.com/app/id0000000001", Said);
 	}
 
 	[Fact]
