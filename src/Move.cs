@@ -18,7 +18,7 @@ public class Move : MonoBehaviour {
 	public Material skybox;
 	public AudioClip groundHit, jump;
 	public Transform rotationGO;
-	private bool ok = false;
+	private bool hasLanded = false;
 	public Transform footsteps;
 	private Vector3 footstepsDiff;
 	public Color black, green;
@@ -159,8 +159,8 @@ public class Move : MonoBehaviour {
 
 	void OnControllerColliderHit (ControllerColliderHit hit){
 		// The landing sound plays only on the first touch with the floor after load.
-		if (hit.gameObject.tag == "Piso" && !ok) {
-			ok = true;
+		if (hit.gameObject.tag == "Piso" && !hasLanded) {
+			hasLanded = true;
 			GetComponent<AudioSource> ().clip = groundHit;
 			GetComponent<AudioSource> ().Play ();
 		}
