@@ -80,7 +80,7 @@ public class CustomAds : MonoBehaviour {
 				var tex = DownloadHandlerTexture.GetContent(www);
 				// The banner keeps the downloaded image's pixel size.
 				image.GetComponent<RectTransform>().sizeDelta = new Vector2(tex.width, tex.height);
-				image.GetComponent<Image>().sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100.0f);
+				image.sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100.0f);
 				AdContainer.SetActive (true);
 			}catch (System.Exception e) {
 				Debug.Log (e.Message);
