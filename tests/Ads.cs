@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public partial class Jobs {
+public partial class GameTests {
 	void AssertRewarded() {
 		Assert.Equal(1, SpawnBalls.ESFERAS[5]);
 		Assert.Contains("hidden: ESF6", Said);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public partial class Jobs {
+public partial class GameTests {
 	static bool serving;
 
 	CustomAds Banner(int port, string game, bool android = true) {

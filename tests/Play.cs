@@ -8,10 +8,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public partial class Jobs {
+public partial class GameTests {
 	readonly StringWriter output = new StringWriter();
 
-	public Jobs() {
+	public GameTests() {
 		SpawnBalls.ESFERAS = new int[7];
 		PonerEsferas.puestas = new int[7];
 		Move.POS = 0;
